@@ -101,7 +101,7 @@ namespace Lines
             
             // All drawing goes to this 240x240 off-screen buffer. NacrtajBafer copies it to the
             // form, offset by X_correct and Y_correct.
-            imgBuffer = new Bitmap(240, 240, System.Drawing.Imaging.PixelFormat.Format16bppRgb555);
+            imgBuffer = new Bitmap(240, 240, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
             
             MainForm = this;
             
