@@ -194,20 +194,20 @@ namespace Lines
                     break;
 
                 case Keys.N:
-                    // Key shortcuts press the button, then send a release at -1,-1. That point
+                    // Key shortcuts press the button, then send a release at 240,240. That point
                     // lies outside the buffer, so the board click is off-board.
                     buttonMouseDown = Buttons.Nova;
-                    frmMain_MouseUp(null, new MouseEventArgs(MouseButtons.None, 0, -1, -1, 0));
+                    frmMain_MouseUp(null, new MouseEventArgs(MouseButtons.None, 0, 240, 240, 0));
                     break;
 
                 case Keys.O:
                     buttonMouseDown = Buttons.Opcije;
-                    frmMain_MouseUp(null, new MouseEventArgs(MouseButtons.None, 0, -1, -1, 0));
+                    frmMain_MouseUp(null, new MouseEventArgs(MouseButtons.None, 0, 240, 240, 0));
                     break;
 
                 case Keys.I:
                     buttonMouseDown = Buttons.Izlaz;
-                    frmMain_MouseUp(null, new MouseEventArgs(MouseButtons.None, 0, -1, -1, 0));
+                    frmMain_MouseUp(null, new MouseEventArgs(MouseButtons.None, 0, 240, 240, 0));
                     break;
 
                 default:
