@@ -16,6 +16,7 @@ namespace Lines
     {
         static readonly string shipped = Path.GetDirectoryName(typeof(frmMain).Assembly.Location);
         static Timer answerTimer;
+        static frmMain current;
 
         /// <summary>
         /// What the player answers to the dialogs that the game opens; the registration prompt
@@ -42,14 +43,21 @@ namespace Lines
                 {
                     foreach (Form form in new FormCollectionCopy(Application.OpenForms))
                     {
-                        if (!form.Visible) continue;
+                        if (!form.Visible || !form.Modal) continue;
                         if (form is frmRegistration) form.Close();
                         else if (Answer != null && Answer(form)) break;
                     }
                 };
             }
             answerTimer.Enabled = true;
-            return new frmMain();
+            // The previous game's window is gone: its timers stop with it.
+            if (current != null)
+                foreach (object owner in new object[] { current, Get(current, "selekcija"), current.Balls })
+                    foreach (FieldInfo field in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                        if (field.FieldType == typeof(Timer))
+                            ((Timer)field.GetValue(owner)).Enabled = false;
+            current = new frmMain();
+            return current;
         }
 
         /// <summary>Pumps messages for the given time.</summary>
@@ -63,6 +71,11 @@ namespace Lines
         internal static object Get(object target, string name)
         {
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        internal static void Set(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
 
         internal static object Call(object target, string name, params object[] args)

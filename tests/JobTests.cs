@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -36,6 +37,270 @@ namespace Lines
                     Array.ConvertAll(Game.Queue(form), b => b.Boja));
                 Assert.Equal(300, Game.Get(form, "score"));
             }
+        }
+
+        [Fact]
+        public void PlayByMouse()
+        {
+            using (frmMain form = Game.Start())
+            {
+                form.Balls.Resetuj();
+                Game.Lay(form, Lopta.Colors.Crvena, "0,0");
+                Game.Lay(form, Lopta.Colors.Zuta, "8,7", "7,8");
+                Lopta.Colors last = Game.Queue(form)[3].Boja;
+
+                Game.TapCell(form, 0, 0);
+                Assert.Same(form.Balls[0, 0], form.Balls.Selektovana);
+                // (8, 8) is walled off: the ball stays selected and no turn is played.
+                Game.TapCell(form, 8, 8);
+                Assert.Same(form.Balls[0, 0], form.Balls.Selektovana);
+                Assert.Equal(3, Game.Count(form));
+
+                Game.TapCell(form, 2, 0);
+                Assert.Equal(Lopta.Colors.Crvena, form.Balls[2, 0].Boja);
+                Assert.Equal(6, Game.Count(form));
+                Assert.Equal(last, Game.Queue(form)[0].Boja);
+
+                Game.TapCell(form, 2, 0);
+                Game.Call(form, "OnLostFocus", EventArgs.Empty);
+                Assert.Null(form.Balls.Selektovana);
+            }
+        }
+
+        [Fact]
+        public void PlayByKeyboard()
+        {
+            using (frmMain form = Game.Start())
+            {
+                form.Balls.Resetuj();
+                Game.Lay(form, Lopta.Colors.Plava, "8,8");
+                // The frame starts on (0, 0) and wraps at the edges.
+                Game.Key(form, Keys.Left);
+                Game.Key(form, Keys.Up);
+                Game.Key(form, Keys.Space);
+                Assert.Same(form.Balls[8, 8], form.Balls.Selektovana);
+                Game.Key(form, Keys.Left);
+                Game.Key(form, Keys.Return);
+                Assert.Equal(Lopta.Colors.Plava, form.Balls[7, 8].Boja);
+                Assert.Equal(4, Game.Count(form));
+
+                // N, O and I press their buttons and release off the board: the selected ball
+                // stays where it is.
+                Game.Key(form, Keys.Space);
+                string board = Board(form);
+                Game.Answer = f => { if (f is frmSetting) f.Close(); else f.DialogResult = DialogResult.No; return true; };
+                foreach (Keys key in new[] { Keys.N, Keys.O, Keys.I })
+                {
+                    Game.Key(form, key);
+                    Assert.Equal(board, Board(form));
+                }
+            }
+        }
+
+        [Fact]
+        public void LineOfFiveIsRemovedAndScored()
+        {
+            using (frmMain form = Game.Start())
+            {
+                form.Balls.Resetuj();
+                Game.Lay(form, Lopta.Colors.Zelena, "0,4", "1,4", "2,4", "3,4", "4,2");
+                Game.TapCell(form, 4, 2);
+                Game.TapCell(form, 4, 4);
+
+                Assert.Equal(0, Game.Count(form));
+                Assert.Equal(5, Game.Get(form, "score"));
+                Assert.Equal(5, Configuration.Scores);
+            }
+        }
+
+        [Fact]
+        public void GameOverAsksANickForARecordAndPlaysAgain()
+        {
+            using (frmMain form = Game.Start())
+            {
+                // No two touching cells share a colour, so no line can be made; three cells
+                // in the corner stay empty.
+                form.Balls.Resetuj();
+                for (int x = 0; x < 9; x++)
+                    for (int y = 0; y < 9; y++)
+                        if (x + y < 15)
+                            form.Balls.Dodaj((Lopta.Colors)((x + 3 * y) % 7), x, y);
+                Game.Set(form, "score", 100);
+                bool askedAgain = false;
+                Game.Answer = f =>
+                {
+                    if (f is frmName) { ((TextBox)Game.Get(f, "txtName")).Text = "Ana"; f.Close(); }
+                    else { askedAgain = true; f.DialogResult = DialogResult.Yes; }
+                    return true;
+                };
+
+                // The last move fills the board: the queue has three balls for three cells.
+                Game.TapCell(form, 6, 8);
+                Game.TapCell(form, 7, 8);
+
+                Assert.True(askedAgain);
+                Assert.Equal("Ana", Configuration.Name);
+                Assert.Equal(100, Configuration.Score);
+                Assert.Equal(5, Game.Count(form));
+                Assert.Equal(0, Game.Get(form, "score"));
+            }
+        }
+
+        [Fact]
+        public void NewGameAsksWhileAGameIsUnderWayAndKeepsTheRecord()
+        {
+            using (frmMain form = Game.Start())
+            {
+                Game.Set(form, "newGame", false);
+                Game.Set(form, "score", 50);
+                int asked = 0;
+                Game.Answer = f =>
+                {
+                    if (f is frmName) { ((TextBox)Game.Get(f, "txtName")).Text = "Bo"; f.Close(); }
+                    else { asked++; f.DialogResult = DialogResult.Yes; }
+                    return true;
+                };
+                Game.Key(form, Keys.N);
+
+                Assert.Equal(1, asked);
+                Assert.Equal("Bo", Configuration.Name);
+                Assert.Equal(50, Configuration.Score);
+                Assert.Equal(5, Game.Count(form));
+                Assert.Equal(0, Game.Get(form, "score"));
+            }
+        }
+
+        [Fact]
+        public void OptionsShowTheStoredSettingsAndTheMainWindowTakesTheChanges()
+        {
+            using (frmMain form = Game.Start())
+            {
+                Configuration.GameLevel = Configuration.Level.Challenging;
+                Configuration.BallSpeed = 300;
+                bool shown = false;
+                Game.Answer = f =>
+                {
+                    shown = ((RadioButton)Game.Get(f, "radio3")).Checked
+                        && ((ComboBox)Game.Get(f, "comBallSpeed")).SelectedIndex == 2
+                        && ((CheckBox)Game.Get(f, "chkSound")).Checked
+                        && ((CheckBox)Game.Get(f, "chkAutoSave")).Checked;
+                    Game.Call(Game.Get(f, "chkSound"), "OnClick", EventArgs.Empty);
+                    Game.Call(Game.Get(f, "chkAutoSave"), "OnClick", EventArgs.Empty);
+                    ((ComboBox)Game.Get(f, "comBallSpeed")).SelectedIndex = 0;
+                    ((ComboBox)Game.Get(f, "comFigure")).SelectedIndex = 1;
+                    f.Close();
+                    return true;
+                };
+                Game.Key(form, Keys.O);
+
+                Assert.True(shown);
+                Assert.False(Configuration.Sound);
+                Assert.False(form.Sound.Turned);
+                Assert.False(((Timer)Game.Get(form, "saveTimer")).Enabled);
+                Assert.Equal(50u, Configuration.BallSpeed);
+                Assert.False(Configuration.ColorBalls);
+                Assert.Equal(Color.FromArgb(170, 170, 170), ((Bitmap)frmMain.imgBalls).GetPixel(2 * 17 + 8, 8));
+            }
+        }
+
+        [Fact]
+        public void StatisticsShowAllEightSlots()
+        {
+            using (frmMain form = Game.Start())
+            {
+                for (int l = 1; l <= 8; l++)
+                {
+                    Configuration.setGames(l, l);
+                    Configuration.setBalls(l, 10 * l);
+                    Configuration.setScores(l, 5 * l);
+                    Configuration.setName(l, "P" + l);
+                    Configuration.setScore(l, 100 + l);
+                }
+                using (frmStatistics stats = new frmStatistics())
+                {
+                    TreeNodeCollection nodes = ((TreeView)Game.Get(stats, "treeStats")).Nodes;
+                    for (int l = 1; l <= 8; l++)
+                    {
+                        TreeNodeCollection slot = nodes[l - 1].Nodes;
+                        Assert.Equal("Total games: " + l, slot[0].Text);
+                        Assert.Equal("Total balls:" + 10 * l, slot[1].Text);
+                        Assert.Equal("Average balls per game:10", slot[2].Text);
+                        Assert.Equal("Total pointed balls:" + 5 * l, slot[3].Text);
+                        Assert.Equal("Average pointed balls per game:5", slot[4].Text);
+                        Assert.Equal("P" + l + " " + (100 + l), slot[5].Text);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void HelpOpensOnTheInstalledPage()
+        {
+            using (frmHelp help = new frmHelp())
+            {
+                // Mono's WebBrowser has no page engine here and keeps no address: the form opens
+                // and OK closes it.
+                help.Show();
+                ((Button)Game.Get(help, "bOK")).PerformClick();
+                Assert.False(help.Visible);
+            }
+        }
+
+        [Fact]
+        public void ExitAsksThenSavesTheSettingsAndTheGame()
+        {
+            using (frmMain form = Game.Start())
+            {
+                form.Show();
+                Game.Set(form, "newGame", false);
+                Configuration.Games = 7;
+                Game.Answer = f => { f.DialogResult = DialogResult.Yes; return true; };
+                Game.Key(form, Keys.I);
+
+                Assert.Equal(89, new FileInfo(Path.Combine(Configuration.GamePath, "save")).Length);
+                Assert.Contains("<games>7</games>", File.ReadAllText(Path.Combine(Configuration.GamePath, "sets.xml")));
+            }
+            // Without autosave the saved game is deleted.
+            using (frmMain form = Game.Start())
+            {
+                form.Show();
+                Configuration.AutoSave = false;
+                File.WriteAllBytes(Path.Combine(Configuration.GamePath, "save"), new byte[89]);
+                Game.Answer = f => { f.DialogResult = DialogResult.Yes; return true; };
+                Game.Key(form, Keys.I);
+
+                Assert.False(File.Exists(Path.Combine(Configuration.GamePath, "save")));
+            }
+        }
+
+        [Fact]
+        public void RegistrationRefusesAWrongCodeAndCanCloseTheGame()
+        {
+            using (frmMain form = Game.Start())
+            using (frmRegistration reg = new frmRegistration())
+            {
+                reg.Show();
+                foreach (string code in new[] { "wrong", "" })
+                {
+                    ((TextBox)Game.Get(reg, "txtCode")).Text = code;
+                    ((Button)Game.Get(reg, "bRegister")).PerformClick();
+                    Assert.Equal(Configuration.RegistratedResult.NotRegister, Configuration.Registrated);
+                    Assert.True(reg.Visible);
+                }
+                Assert.False(reg.CloseApp);
+                ((Button)Game.Get(reg, "bExit")).PerformClick();
+                Assert.True(reg.CloseApp);
+                Assert.False(reg.Visible);
+            }
+        }
+
+        static string Board(frmMain form)
+        {
+            string board = "";
+            for (int y = 0; y < 9; y++)
+                for (int x = 0; x < 9; x++)
+                    board += (int)form.Balls[x, y].Boja + 1;
+            return board;
         }
     }
 }
