@@ -24,16 +24,23 @@ namespace Lines
         /// </summary>
         internal static Func<Form, bool> Answer;
 
-        internal static frmMain Start(string save = null)
+        /// <summary>A folder of the program of its own, which becomes GamePath.</summary>
+        internal static string Install()
         {
             string dir = Path.Combine(Path.GetTempPath(), "lines-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "Sounds"));
-            File.Copy(Path.Combine(shipped, "sets.xml"), Path.Combine(dir, "sets.xml"));
-            foreach (string f in Directory.GetFiles(Path.Combine(shipped, "Sounds")))
-                File.Copy(f, Path.Combine(dir, "Sounds", Path.GetFileName(f)));
+            foreach (string pattern in new[] { "Lines.exe*", "System.*.dll", "*.so", "sets.xml", "Sounds/*.wav" })
+                foreach (string f in Directory.GetFiles(shipped, pattern))
+                    File.Copy(f, Path.Combine(dir, f.Substring(shipped.Length + 1)));
+            Configuration.GamePath = dir;
+            return dir;
+        }
+
+        internal static frmMain Start(string save = null)
+        {
+            string dir = Install();
             if (save != null)
                 File.Copy(save, Path.Combine(dir, "save"));
-            Configuration.GamePath = dir;
             Answer = null;
             if (answerTimer == null)
             {

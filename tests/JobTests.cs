@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -292,6 +294,116 @@ namespace Lines
                 Assert.True(reg.CloseApp);
                 Assert.False(reg.Visible);
             }
+        }
+
+        [Fact]
+        public void FlyingPointsRiseAndLeaveTheBoardWhole()
+        {
+            foreach (bool on in new[] { true, false })
+            {
+                using (frmMain form = Game.Start())
+                {
+                    Configuration.FlaingScore = on;
+                    form.Show();
+                    Game.Wait(100);
+                    form.Balls.Resetuj();
+                    Game.Lay(form, Lopta.Colors.Zelena, "0,4", "1,4", "2,4", "3,4", "4,3");
+                    Game.TapCell(form, 4, 3);
+                    Game.TapCell(form, 4, 4);
+
+                    // "+5" starts at the ball that completed the line, (88, 83) in the window.
+                    Rectangle above = new Rectangle(form.PointToScreen(new Point(80, 50)), new Size(40, 50));
+                    Game.Wait(250);
+                    Assert.Equal(on, LightPixels(above) > 0);
+                    Game.Wait(800);
+                    Assert.Equal(0, LightPixels(above));
+                }
+            }
+        }
+
+        static int LightPixels(Rectangle area)
+        {
+            using (Bitmap shot = new Bitmap(area.Width, area.Height))
+            {
+                using (Graphics g = Graphics.FromImage(shot))
+                    g.CopyFromScreen(area.Location, Point.Empty, area.Size);
+                int n = 0;
+                for (int x = 0; x < area.Width; x++)
+                    for (int y = 0; y < area.Height; y++)
+                        if (shot.GetPixel(x, y).ToArgb() == Color.FromArgb(230, 230, 230).ToArgb()) n++;
+                return n;
+            }
+        }
+
+        [Fact]
+        public void SoundsPlayOnlyWhileSoundIsOn()
+        {
+            using (frmMain form = Game.Start())
+            {
+                foreach (bool on in new[] { true, false })
+                {
+                    form.Sound.Turned = on;
+                    string played = StandardError(() =>
+                    {
+                        form.Sound.Add(); form.Sound.Jump(); form.Sound.Move(); form.Sound.Blow();
+                        form.Sound.Blow2(); form.Sound.NoMove(); form.Sound.Record();
+                    });
+                    Assert.Equal(on ? 7 : 0, played.Split(new[] { "PlaySound flags=5\n" }, StringSplitOptions.None).Length - 1);
+                }
+            }
+        }
+
+        [DllImport("libc")] static extern int dup(int fd);
+        [DllImport("libc")] static extern int dup2(int fd, int fd2);
+        [DllImport("libc")] static extern int close(int fd);
+
+        /// <summary>What the device's sound call (the stand-in in stubs/) wrote meanwhile.</summary>
+        static string StandardError(Action action)
+        {
+            string file = Path.GetTempFileName();
+            using (FileStream fs = File.OpenWrite(file))
+            {
+                int saved = dup(2);
+                dup2(fs.SafeFileHandle.DangerousGetHandle().ToInt32(), 2);
+                try { action(); }
+                finally { dup2(saved, 2); close(saved); }
+            }
+            return File.ReadAllText(file);
+        }
+
+        [Fact]
+        public void ASecondStartEndsByItself()
+        {
+            string dir = Game.Install();
+            Process first = Run(dir);
+            for (int i = 0; i < 200 && !File.Exists(Path.Combine(dir, "instance")); i++)
+                System.Threading.Thread.Sleep(100);
+            try
+            {
+                Assert.True(Run(dir).WaitForExit(30000));
+                Assert.False(first.HasExited);
+            }
+            finally
+            {
+                first.Kill();
+                first.WaitForExit();
+            }
+            // The copy that ran is gone: the next start opens a game.
+            Process next = Run(dir);
+            Assert.False(next.WaitForExit(5000));
+            next.Kill();
+        }
+
+        static Process Run(string dir)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", "Lines.exe");
+            start.WorkingDirectory = dir;
+            start.UseShellExecute = false;
+            start.RedirectStandardError = true;
+            Process process = Process.Start(start);
+            process.ErrorDataReceived += delegate { };
+            process.BeginErrorReadLine();
+            return process;
         }
 
         static string Board(frmMain form)
