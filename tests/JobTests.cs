@@ -128,23 +128,14 @@ namespace Lines
                         if (x + y < 15)
                             form.Balls.Dodaj((Lopta.Colors)((x + 3 * y) % 7), x, y);
                 Game.Set(form, "score", 100);
-                bool askedAgain = false;
-                Game.Answer = f =>
-                {
-                    if (f is frmName) { ((TextBox)Game.Get(f, "txtName")).Text = "Ana"; f.Close(); }
-                    else { askedAgain = true; f.DialogResult = DialogResult.Yes; }
-                    return true;
-                };
+                int[] asked = NickAndYes("Ana");
 
                 // The last move fills the board: the queue has three balls for three cells.
                 Game.TapCell(form, 6, 8);
                 Game.TapCell(form, 7, 8);
 
-                Assert.True(askedAgain);
-                Assert.Equal("Ana", Configuration.Name);
-                Assert.Equal(100, Configuration.Score);
-                Assert.Equal(5, Game.Count(form));
-                Assert.Equal(0, Game.Get(form, "score"));
+                Assert.Equal(1, asked[0]);
+                RecordKeptAndNewGame(form, "Ana", 100);
             }
         }
 
@@ -155,21 +146,33 @@ namespace Lines
             {
                 Game.Set(form, "newGame", false);
                 Game.Set(form, "score", 50);
-                int asked = 0;
-                Game.Answer = f =>
-                {
-                    if (f is frmName) { ((TextBox)Game.Get(f, "txtName")).Text = "Bo"; f.Close(); }
-                    else { asked++; f.DialogResult = DialogResult.Yes; }
-                    return true;
-                };
+                int[] asked = NickAndYes("Bo");
                 Game.Key(form, Keys.N);
 
-                Assert.Equal(1, asked);
-                Assert.Equal("Bo", Configuration.Name);
-                Assert.Equal(50, Configuration.Score);
-                Assert.Equal(5, Game.Count(form));
-                Assert.Equal(0, Game.Get(form, "score"));
+                Assert.Equal(1, asked[0]);
+                RecordKeptAndNewGame(form, "Bo", 50);
             }
+        }
+
+        /// <summary>Types the nick when a record asks for one and answers Yes to each question, which it counts.</summary>
+        static int[] NickAndYes(string nick)
+        {
+            int[] asked = { 0 };
+            Game.Answer = f =>
+            {
+                if (f is frmName) { ((TextBox)Game.Get(f, "txtName")).Text = nick; f.Close(); }
+                else { asked[0]++; f.DialogResult = DialogResult.Yes; }
+                return true;
+            };
+            return asked;
+        }
+
+        static void RecordKeptAndNewGame(frmMain form, string nick, int score)
+        {
+            Assert.Equal(nick, Configuration.Name);
+            Assert.Equal(score, Configuration.Score);
+            Assert.Equal(5, Game.Count(form));
+            Assert.Equal(0, Game.Get(form, "score"));
         }
 
         [Fact]
