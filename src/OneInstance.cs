@@ -8,7 +8,7 @@ namespace Lines
     /// <summary>
     /// Keeps a second copy of the game from running beside the first, since both would share
     /// sets.xml and the save file. The running copy's process id is kept in the file "instance"
-    /// in GamePath until its main window closes.
+    /// in GamePath until the game ends.
     /// </summary>
     internal class OneInstance
     {
@@ -26,7 +26,7 @@ namespace Lines
             }
 
             File.WriteAllText(fileName, current.ToString());
-            form.Closed += new EventHandler(form_Closed);
+            Application.ApplicationExit += new EventHandler(application_Exit);
         }
 
         private static bool IsRunning(int id)
@@ -41,7 +41,7 @@ namespace Lines
             }
         }
 
-        private void form_Closed(object sender, EventArgs e)
+        private void application_Exit(object sender, EventArgs e)
         {
             if (File.Exists(fileName))
                 File.Delete(fileName);
