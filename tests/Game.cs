@@ -48,7 +48,9 @@ namespace Lines
                 answerTimer.Interval = 50;
                 answerTimer.Tick += delegate
                 {
-                    foreach (Form form in new FormCollectionCopy(Application.OpenForms))
+                    Form[] forms = new Form[Application.OpenForms.Count];
+                    ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
+                    foreach (Form form in forms)
                     {
                         if (!form.Visible || !form.Modal) continue;
                         if (form is frmRegistration) form.Close();
@@ -134,14 +136,6 @@ namespace Lines
         internal static Lopta[] Queue(frmMain form)
         {
             return (Lopta[])Get(form, "queue");
-        }
-
-        class FormCollectionCopy : System.Collections.Generic.List<Form>
-        {
-            internal FormCollectionCopy(FormCollection forms)
-            {
-                foreach (Form f in forms) Add(f);
-            }
         }
     }
 }
