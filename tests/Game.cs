@@ -9,8 +9,8 @@ using Xunit;
 namespace Lines
 {
     /// <summary>
-    /// Starts the game as Program does, in a folder of its own holding a copy of the shipped
-    /// sets.xml and sounds, and plays it through the window's own mouse and key handlers.
+    /// Starts the game as Program does, in a folder of its own holding a copy of the program
+    /// with its shipped sets.xml and sounds, and plays it through the window's own mouse and key handlers.
     /// </summary>
     static class Game
     {
@@ -114,7 +114,7 @@ namespace Lines
             Call(form, "OnKeyDown", new KeyEventArgs(key));
         }
 
-        /// <summary>Empties the board and puts balls on it: "x,y" cells, each of one colour.</summary>
+        /// <summary>Puts balls of one colour on the board, on "x,y" cells.</summary>
         internal static void Lay(frmMain form, Lopta.Colors color, params string[] cells)
         {
             foreach (string cell in cells)
@@ -131,6 +131,16 @@ namespace Lines
                 for (int y = 0; y < 9; y++)
                     if (form.Balls[x, y].Boja != Lopta.Colors.Prazno) n++;
             return n;
+        }
+
+        /// <summary>The board's colours, cell by cell.</summary>
+        internal static string Cells(frmMain form)
+        {
+            string cells = "";
+            for (int x = 0; x < 9; x++)
+                for (int y = 0; y < 9; y++)
+                    cells += form.Balls[x, y].Boja + " ";
+            return cells;
         }
 
         internal static Lopta[] Queue(frmMain form)

@@ -89,12 +89,12 @@ namespace Lines
                 // N, O and I press their buttons and release off the board: the selected ball
                 // stays where it is.
                 Game.Key(form, Keys.Space);
-                string board = Board(form);
+                string board = Game.Cells(form);
                 Game.Answer = f => { if (f is frmSetting) f.Close(); else f.DialogResult = DialogResult.No; return true; };
                 foreach (Keys key in new[] { Keys.N, Keys.O, Keys.I })
                 {
                     Game.Key(form, key);
-                    Assert.Equal(board, Board(form));
+                    Assert.Equal(board, Game.Cells(form));
                 }
             }
         }
@@ -407,15 +407,6 @@ namespace Lines
             process.ErrorDataReceived += delegate { };
             process.BeginErrorReadLine();
             return process;
-        }
-
-        static string Board(frmMain form)
-        {
-            string board = "";
-            for (int y = 0; y < 9; y++)
-                for (int x = 0; x < 9; x++)
-                    board += (int)form.Balls[x, y].Boja + 1;
-            return board;
         }
     }
 }

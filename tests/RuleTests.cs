@@ -192,12 +192,12 @@ namespace Lines
                 Game.Lay(form, Lopta.Colors.Šarena, "8,0", "0,8");
                 Game.Call(form, "SaveGame");
                 save = Path.Combine(Configuration.GamePath, "save");
-                board = Cells(form);
+                board = Game.Cells(form);
                 queued = Array.ConvertAll(Game.Queue(form), b => b.Boja);
             }
             using (frmMain form = Game.Start(save))
             {
-                Assert.Equal(board, Cells(form));
+                Assert.Equal(board, Game.Cells(form));
                 Assert.Equal(queued, Array.ConvertAll(Game.Queue(form), b => b.Boja));
                 Assert.Equal(70000, Game.Get(form, "score"));
             }
@@ -207,15 +207,6 @@ namespace Lines
                 Assert.Equal(5, Game.Count(form));
                 Assert.Equal(0, Game.Get(form, "score"));
             }
-        }
-
-        static string Cells(frmMain form)
-        {
-            string cells = "";
-            for (int x = 0; x < 9; x++)
-                for (int y = 0; y < 9; y++)
-                    cells += form.Balls[x, y].Boja + " ";
-            return cells;
         }
 
         [Fact]
