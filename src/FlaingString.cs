@@ -28,8 +28,8 @@ namespace Lines
             Graphics graphics = frmMain.MainForm.CreateGraphics();
             SizeF textSize = graphics.MeasureString(text, font);
             graphics.Dispose();
-            // One pixel more on each side for the outline.
-            this.size = new Size((int)textSize.Width + 2, (int)textSize.Height + 2);
+            // The ink reaches the measured edge itself, and the outline one pixel more on each side.
+            this.size = new Size((int)Math.Ceiling(textSize.Width) + 3, (int)Math.Ceiling(textSize.Height) + 3);
 
             timer.Interval = 60;
             timer.Tick += new EventHandler(timer_Tick);

@@ -315,25 +315,27 @@ namespace Lines
                     Game.TapCell(form, 4, 4);
 
                     // "+5" starts at the ball that completed the line, (88, 83) in the window.
-                    Rectangle above = new Rectangle(form.PointToScreen(new Point(80, 50)), new Size(40, 50));
+                    Rectangle above = new Rectangle(80, 50, 40, 50);
                     Game.Wait(250);
-                    Assert.Equal(on, LightPixels(above) > 0);
+                    Assert.Equal(on, OffBoardPixels(form, above) > 0);
                     Game.Wait(800);
-                    Assert.Equal(0, LightPixels(above));
+                    Assert.Equal(0, OffBoardPixels(form, above));
                 }
             }
         }
 
-        static int LightPixels(Rectangle area)
+        /// <summary>How many pixels of an area of the window differ from the board buffer under them.</summary>
+        static int OffBoardPixels(frmMain form, Rectangle area)
         {
             using (Bitmap shot = new Bitmap(area.Width, area.Height))
             {
                 using (Graphics g = Graphics.FromImage(shot))
-                    g.CopyFromScreen(area.Location, Point.Empty, area.Size);
+                    g.CopyFromScreen(form.PointToScreen(area.Location), Point.Empty, area.Size);
+                Bitmap board = (Bitmap)frmMain.imgBuffer;
                 int n = 0;
                 for (int x = 0; x < area.Width; x++)
                     for (int y = 0; y < area.Height; y++)
-                        if (shot.GetPixel(x, y).ToArgb() == Color.FromArgb(230, 230, 230).ToArgb()) n++;
+                        if (shot.GetPixel(x, y).ToArgb() != board.GetPixel(area.X - form.X_correct + x, area.Y - form.Y_correct + y).ToArgb()) n++;
                 return n;
             }
         }
