@@ -185,11 +185,12 @@ namespace Lines
             string save;
             string board;
             Lopta.Colors[] queued;
-            using (frmMain form = Game.Start())
+            using (frmMain form = Empty())
             {
                 Game.Set(form, "newGame", false);
                 Game.Set(form, "score", 70000);
-                Game.Lay(form, Lopta.Colors.Šarena, "8,0", "0,8");
+                Game.Lay(form, Lopta.Colors.Šarena, "8,0", "2,5");
+                Game.Lay(form, Lopta.Colors.Zuta, "0,8");
                 Game.Call(form, "SaveGame");
                 save = Path.Combine(Configuration.GamePath, "save");
                 board = Game.Cells(form);
