@@ -46,6 +46,7 @@ namespace Lines
             {
                 timer.Enabled = false;
                 timer.Dispose();
+                font.Dispose();
                 return;
             }
 
@@ -63,6 +64,8 @@ namespace Lines
             graphics.DrawString(text, font, svetloPlava, location.X, location.Y);
 
             graphics.Dispose();
+            svetloPlava.Dispose();
+            tamnoPlava.Dispose();
         }
     }
 }

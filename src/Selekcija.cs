@@ -77,6 +77,7 @@ namespace Lines
             // Frame starts 2 px left of and above the cell point. For example, point (30, 50)
             // gives a 20x20 rectangle at (28, 48).
             graphics.DrawRectangle(pen, new Rectangle(y - 2, x - 2, 20, 20));
+            pen.Dispose();
         }
 
         /// <summary>

@@ -66,10 +66,16 @@ namespace Lines
                 }
             }
 
+            /// <summary>
+            /// Reads the whole stream into memory and closes it.
+            /// </summary>
             internal Wav(Stream stream)
             {
-                m_soundBytes = new byte[stream.Length];
-                stream.Read(m_soundBytes, 0, (int)stream.Length);
+                using (stream)
+                {
+                    m_soundBytes = new byte[stream.Length];
+                    stream.Read(m_soundBytes, 0, (int)stream.Length);
+                }
             }
 
             internal void Play()

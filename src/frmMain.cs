@@ -249,9 +249,9 @@ namespace Lines
                 }
                 else
                 {
-                    gi.Dispose();
                     this.buttonMouseDown = Buttons.Ništa;
                 }
+                gi.Dispose();
             }
             else
                 this.buttonMouseDown = Buttons.Ništa;
@@ -524,6 +524,7 @@ namespace Lines
                 frmSetName.ShowDialog();
 
                 Configuration.Name = frmSetName.Ime;
+                frmSetName.Dispose();
                 Configuration.Score = this.score;
             }
         }
@@ -761,6 +762,7 @@ namespace Lines
                 graph.DrawString(sc, font, tamnoPlava, x - 1, y - 1); //oblik
 
                 graph.DrawString(sc, font, svetloPlava, x, y);
+                font.Dispose();
             }
 
             if(bestscore)
@@ -785,8 +787,11 @@ namespace Lines
                 graph.DrawString(bsc, font, tamnoPlava, 83 + (101 - scSize.Width) / 2, 205);
                 graph.DrawString(bsc, font, tamnoPlava, 81 + (101 - scSize.Width) / 2, 205);
                 graph.DrawString(bsc, font, svetloPlava, 82 + (101 - scSize.Width) / 2, 206);
+                font.Dispose();
             }
             graph.Dispose();
+            svetloPlava.Dispose();
+            tamnoPlava.Dispose();
         }
 
         private void NacrtajNazivNivoa(bool back)
@@ -812,6 +817,9 @@ namespace Lines
             graph.DrawString(Configuration.LevelName, font, svetloPlava, 82 + (101 - wsize.Width) / 2, 228);
 
             graph.Dispose();
+            font.Dispose();
+            svetloPlava.Dispose();
+            tamnoPlava.Dispose();
         }
 
         private void frmMain_LostFocus(object sender, System.EventArgs e)
@@ -833,7 +841,8 @@ namespace Lines
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmMain));
             this.pButtom = new System.Windows.Forms.PictureBox();
-            this.inputBox = new Microsoft.WindowsCE.Forms.InputPanel();
+            this.components = new System.ComponentModel.Container();
+            this.inputBox = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
             this.SuspendLayout();
             // 
             // pButtom

@@ -67,7 +67,8 @@ namespace Lines
             this.mainMenu1 = new MainMenu();
             this.pLeft = new PictureBox();
             this.pRight = new PictureBox();
-            this.inputBox = new Microsoft.WindowsCE.Forms.InputPanel();
+            this.components = new System.ComponentModel.Container();
+            this.inputBox = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
             this.SuspendLayout();
             // 
             // bOk

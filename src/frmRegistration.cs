@@ -81,7 +81,8 @@ namespace Lines
             this.bRegister = new Button();
             this.bContinue = new Button();
             this.bExit = new Button();
-            this.inputBox = new Microsoft.WindowsCE.Forms.InputPanel();
+            this.components = new System.ComponentModel.Container();
+            this.inputBox = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
             this.SuspendLayout();
             // 
             // lReg

@@ -159,6 +159,8 @@ namespace Lines
 					break;
 			}
 			chkSound.Checked = Configuration.Sound;
+			// Loading the check box is not a toggle by the player.
+			soundChanged = false;
 			// Ball speeds are bucketed: 50 or below shows Fast, 300 or above shows Slow, anything
 			// else shows Normal. The handler is already attached, so setting the index here writes
 			// 50, 150 or 300 back. A stored 100 becomes 150.
