@@ -201,9 +201,9 @@ namespace Lines
             tmp.Boja = color;
             numOfEmpty--;
             // Provera da li je 5 lopti u nizu, ukoliko nije i nema praznih polja, igra je gotova
-            int num2 = Skrati(new Point(x, y));
+            int points = Skrati(new Point(x, y));
             // Game over only when the new ball completes no line and fills the last empty cell.
-            if (num2 == 0 && numOfEmpty == 0)
+            if (points == 0 && numOfEmpty == 0)
             {
                 EndGame();
                 newBall = null;
@@ -234,7 +234,7 @@ namespace Lines
    
         /// <summary>
         /// Free cells are 0 and blocked or off-board cells are 32000; the search writes wave
-        /// numbers from 1 up. 32000 fits in a short, which the cast in Pomeri relies on.
+        /// numbers from 1 up.
         /// </summary>
         enum MaskaState { OK=0, Zauzeto=32000 };
                 
@@ -254,29 +254,29 @@ namespace Lines
         /// </summary>
         private bool MaskaPomeranja(int[,] matrix, Stack<Point> stack, int x1, int y1, int x2, int y2)
         {
-            int num1 = 0, num2 = 0;
+            int leftInWave = 0, queuedForNextWave = 0;
             int wave = 1; // Val na kom se nalazi ovaj nivo
             matrix[x1, y1] = wave;
             Queue<Point> queue = new Queue<Point>();
             if (MaskaOKLocation(matrix, x1 + 1, y1) == (int)MaskaState.OK)
             {
                 queue.Enqueue(new Point(x1 + 1, y1));
-                num1++;
+                leftInWave++;
             }
             if (MaskaOKLocation(matrix, x1 - 1, y1) == (int)MaskaState.OK)
             {
                 queue.Enqueue(new Point(x1 - 1, y1));
-                num1++;
+                leftInWave++;
             }
             if (MaskaOKLocation(matrix, x1, y1 + 1) == (int)MaskaState.OK)
             {
                 queue.Enqueue(new Point(x1, y1 + 1));
-                num1++;
+                leftInWave++;
             }
             if (MaskaOKLocation(matrix, x1, y1 - 1) == (int)MaskaState.OK)
             {
                 queue.Enqueue(new Point(x1, y1 - 1));
-                num1++;
+                leftInWave++;
             }
 
             wave++;
@@ -287,7 +287,8 @@ namespace Lines
                 x1 = p.X;
                 y1 = p.Y;
                 // A cell gets its wave only when it is dequeued, so it may be queued more than
-                // once before that. num1 and num2 count queued entries, duplicates included.
+                // once before that. leftInWave and queuedForNextWave count queued entries,
+                // duplicates included.
                 matrix[x1, y1] = wave;
 
                 // Da li je lopta dosla do cilja -> ukoliko jeste, vratiti unazad put i obezbediti stack sa svim pozicijama
@@ -324,34 +325,32 @@ namespace Lines
                 if (MaskaOKLocation(matrix, x1 + 1, y1) == (int)MaskaState.OK)
                 {
                     queue.Enqueue(new Point(x1 + 1, y1));
-                    num2++;
+                    queuedForNextWave++;
                 }
                 if (MaskaOKLocation(matrix, x1 - 1, y1) == (int)MaskaState.OK)
                 {
                     queue.Enqueue(new Point(x1 - 1, y1));
-                    num2++;
+                    queuedForNextWave++;
                 }
                 if (MaskaOKLocation(matrix, x1, y1 + 1) == (int)MaskaState.OK)
                 {
                     queue.Enqueue(new Point(x1, y1 + 1));
-                    num2++;
+                    queuedForNextWave++;
                 }
                 if (MaskaOKLocation(matrix, x1, y1 - 1) == (int)MaskaState.OK)
                 {
                     queue.Enqueue(new Point(x1, y1 - 1));
-                    num2++;
+                    queuedForNextWave++;
                 }
 
                 // Sacekaj dok na nivou svi pomaci nisu odradjeni
-                num1--;
-                // num1 is the number of entries left on the current wave and num2 the number
-                // queued for the next one. When the current wave runs out, the next one becomes
-                // current.
-                if (num1 == 0)
+                leftInWave--;
+                // When the current wave runs out, the next one becomes current.
+                if (leftInWave == 0)
                 {
                     wave++;
-                    num1 = num2;
-                    num2 = 0;
+                    leftInWave = queuedForNextWave;
+                    queuedForNextWave = 0;
                 }
             }
 
@@ -369,7 +368,7 @@ namespace Lines
                 for(int i=0; i<width; i++)
                     for(int j=0; j<height; j++)
                         mask[i, j] = (matrix[i, j].Boja == Lopta.Colors.Prazno || (i == x1 && j == y1)) ?
-                            (short)MaskaState.OK : (short)MaskaState.Zauzeto;
+                            (int)MaskaState.OK : (int)MaskaState.Zauzeto;
 
                 // Stack pokupi sve pomake od poslednjeg do prvog
                 Stack<Point> stack = new Stack<Point>();
@@ -457,11 +456,11 @@ namespace Lines
                 mask[tack.X, tack.Y] = false;
                 track.Push(new Point(tack.X, tack.Y));
 
-                int num = 1;
+                int groupSize = 1;
 
                 while (true)
                 {
-                    bool trpIsUp = true;
+                    bool stepped = true;
                     if (tack.X > 0 && mask[tack.X - 1, tack.Y]
                         && (matrix[tack.X - 1, tack.Y].Boja == lastColor ||
                             matrix[tack.X - 1, tack.Y].Boja == Lopta.Colors.Šarena))
@@ -524,20 +523,20 @@ namespace Lines
                         // only the start remains, the group is complete.
                         tack = track.Pop();
                         tack = track.Peek();
-                        trpIsUp = false;
+                        stepped = false;
                     }
 
-                    if (trpIsUp)
+                    if (stepped)
                     {
                         mask[tack.X, tack.Y] = false;
-                        num++;
+                        groupSize++;
                         track.Push(tack);
                     }
                 }
 
-                // Groups of 9 or more cells are removed. remove is num - 1 here and gets the start
-                // cell added back below.
-                if (num >= 9)  // Vec smo nasli niz od 9 lopti u svim pravcima
+                // Groups of 9 or more cells are removed. remove is groupSize - 1 here and gets the
+                // start cell added back below.
+                if (groupSize >= 9)  // Vec smo nasli niz od 9 lopti u svim pravcima
                 {
                     // Remove all
                     for (int i = 0; i < width; i++)
@@ -546,7 +545,7 @@ namespace Lines
                             if(!mask[i, j])
                                 Ukloni(i, j, matrixRem);
                         }
-                    remove = num - 1;
+                    remove = groupSize - 1;
                 }
                 else
                     remove = 0;
@@ -555,8 +554,7 @@ namespace Lines
             {   // Nizovi gde se broje brojevi, posto nema screen, nema potrebe za memorijom
                 // Indices follow a numeric keypad with y growing downward: 4 left, 6 right, 8 up,
                 // 2 down, 7 up-left, 9 up-right, 1 down-left, 3 down-right. Each counts matching
-                // balls beyond the start cell, and index 0 sums the neighbours to remove. The
-                // bound 9 equals width and height.
+                // balls beyond the start cell, and index 0 sums the neighbours to remove.
                 int[] remsw = new int[10];
 
                 int xpom = lastmove.X;
@@ -565,7 +563,7 @@ namespace Lines
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[4]++;
                 xpom = lastmove.X;
                 ypom = lastmove.Y;
-                while ((++xpom) < 9 && (matrix[xpom, ypom].Boja == lastColor
+                while ((++xpom) < width && (matrix[xpom, ypom].Boja == lastColor
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[6]++;
                 xpom = lastmove.X;
                 ypom = lastmove.Y;
@@ -573,7 +571,7 @@ namespace Lines
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[8]++;
                 xpom = lastmove.X;
                 ypom = lastmove.Y;
-                while ((++ypom) < 9 && (matrix[xpom, ypom].Boja == lastColor
+                while ((++ypom) < height && (matrix[xpom, ypom].Boja == lastColor
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[2]++;
                 xpom = lastmove.X;
                 ypom = lastmove.Y;
@@ -581,15 +579,15 @@ namespace Lines
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[7]++;
                 xpom = lastmove.X;
                 ypom = lastmove.Y;
-                while ((++xpom) < 9 && (--ypom) >= 0 && (matrix[xpom, ypom].Boja == lastColor
+                while ((++xpom) < width && (--ypom) >= 0 && (matrix[xpom, ypom].Boja == lastColor
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[9]++;
                 xpom = lastmove.X;
                 ypom = lastmove.Y;
-                while ((--xpom) >= 0 && (++ypom) < 9 && (matrix[xpom, ypom].Boja == lastColor
+                while ((--xpom) >= 0 && (++ypom) < height && (matrix[xpom, ypom].Boja == lastColor
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[1]++;
                 xpom = lastmove.X;
                 ypom = lastmove.Y;
-                while ((++xpom) < 9 && (++ypom) < 9 && (matrix[xpom, ypom].Boja == lastColor
+                while ((++xpom) < width && (++ypom) < height && (matrix[xpom, ypom].Boja == lastColor
                     || matrix[xpom, ypom].Boja == Lopta.Colors.Šarena)) remsw[3]++;
 
 
@@ -660,11 +658,11 @@ namespace Lines
                 Graphics gr = Graphics.FromImage(frmMain.imgBuffer);
 
                 // Shifts a single-digit label 5 px to the right.
-                int __x = matrix[lastmove.X, lastmove.Y].X + (remove < 10 ? 5 : 0),
-                    __y = matrix[lastmove.X, lastmove.Y].Y;
+                int pointsX = matrix[lastmove.X, lastmove.Y].X + (remove < 10 ? 5 : 0),
+                    pointsY = matrix[lastmove.X, lastmove.Y].Y;
                 if (Configuration.FlaingScore)
-                    new FlaingString('+' + remove.ToString(), new Point(__x + frmMain.MainForm.X_correct,
-                        __y + frmMain.MainForm.Y_correct));
+                    new FlaingString('+' + remove.ToString(), new Point(pointsX + frmMain.MainForm.X_correct,
+                        pointsY + frmMain.MainForm.Y_correct));
 
                 frmMain.MainForm.NacrtajBafer();
 
@@ -725,17 +723,16 @@ namespace Lines
                 Point prevPos = new Point(selected.X, selected.Y);
                 // Clicking an empty cell with nothing selected leaves selected on that cell, and
                 // Selektovana then returns null.
-                Lopta tmpLopta = Selektovana;
+                Lopta prevLopta = Selektovana;
 
                 selected.X = x;
                 selected.Y = y;
 
-                Lopta tmpLopta2 = Selektovana;
-                if (tmpLopta2 != null)
+                if (Selektovana != null)
                 {
                     Skaci(true);
                 }
-                else if (tmpLopta != null)
+                else if (prevLopta != null)
                 {
                     // Reached only when the clicked cell is empty and a ball was selected. A
                     // failed move restores the previous selection and restarts its jump.
