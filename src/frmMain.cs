@@ -66,7 +66,7 @@ namespace Lines
         }
 
         private Random random = new Random();
-        private Lopta[] appireBalls = new Lopta[4];
+        private Lopta[] appireBalls = new Lopta[queueCount];
         private int regCount = 2;
 
         internal frmMain()
@@ -381,24 +381,24 @@ namespace Lines
                             Lopta.Colors boja;
                             // Colours are stored as the enum value plus 10, so the offset is
                             // removed here.
-                            boja = (Lopta.Colors)((int)fs.ReadByte() - 10);
+                            boja = (Lopta.Colors)(fs.ReadByte() - 10);
                             this.balls.Dodaj(boja, x, y);
                         }
                     }
 
                     //Insert code Queue
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < queueCount; i++)
                     {
-                        queue[i].Boja = (Lopta.Colors)((int)fs.ReadByte() - 10);
+                        queue[i].Boja = (Lopta.Colors)(fs.ReadByte() - 10);
                     }
 
                     //Insert rezultat
                     int shift = 8;
 
-                    int one = (int)fs.ReadByte();
-                    int two = (int)fs.ReadByte();
-                    int three = (int)fs.ReadByte();
-                    int four = (int)fs.ReadByte();
+                    int one = fs.ReadByte();
+                    int two = fs.ReadByte();
+                    int three = fs.ReadByte();
+                    int four = fs.ReadByte();
 
                     // Rebuilds the score from four little-endian bytes. For example, bytes D2 04
                     // 00 00 give 0x04D2 = 1234.
@@ -442,7 +442,7 @@ namespace Lines
                     }
                 }
                 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < queueCount; i++)
                 {
                     int boja = (int)queue[i].Boja + 10;
                     fs.WriteByte((byte)boja);
@@ -603,7 +603,7 @@ namespace Lines
             // Moves the entries that were not placed to the front. With 3 placed, queue[3] moves
             // to queue[0].
             i = appireBallsCount;
-            while (i < 4)
+            while (i < queueCount)
             {
                 queue[i - appireBallsCount].Boja = queue[i].Boja;
                 i++;
@@ -611,10 +611,10 @@ namespace Lines
             
             // Fills the freed tail with the new colours. With 3 placed, queue[1..3] become
             // next[0..2].
-            i = 4 - appireBallsCount;
-            while (i < 4)
+            i = queueCount - appireBallsCount;
+            while (i < queueCount)
             {
-                queue[i].Boja = next[i - 4 + appireBallsCount];
+                queue[i].Boja = next[i - queueCount + appireBallsCount];
                 i++;
             }
 
