@@ -42,13 +42,11 @@ namespace Lines
             this.timerHide.Interval = 5000;
             this.timerHide.Tick += new EventHandler(timerHide_Tick);
 
-            int y;
-            int x;
+            int screenX;
+            int screenY;
 
-            // The first out value becomes screen X and the second screen Y, whatever the local
-            // names say.
-            Lopte.LokacijaLopteNaEkranu(this.x, this.y, out y, out x);
-            this.screenLocation = new Point(y, x);
+            Lopte.LokacijaLopteNaEkranu(this.x, this.y, out screenX, out screenY);
+            this.screenLocation = new Point(screenX, screenY);
 
         }
         /// <summary>
@@ -68,15 +66,15 @@ namespace Lines
             // With show false, the frame is drawn in grey, which Pomeri uses to cover the previous
             // position.
             Pen pen = new Pen(show ? Color.Black : Color.FromArgb(138, 135, 137));
-            int y;
-            int x;
-            Lopte.LokacijaLopteNaEkranu(this.x, this.y, out y, out x);
-            this.screenLocation.X = y;
-            this.screenLocation.Y = x;
+            int screenX;
+            int screenY;
+            Lopte.LokacijaLopteNaEkranu(this.x, this.y, out screenX, out screenY);
+            this.screenLocation.X = screenX;
+            this.screenLocation.Y = screenY;
 
             // Frame starts 2 px left of and above the cell point. For example, point (30, 50)
             // gives a 20x20 rectangle at (28, 48).
-            graphics.DrawRectangle(pen, new Rectangle(y - 2, x - 2, 20, 20));
+            graphics.DrawRectangle(pen, new Rectangle(screenX - 2, screenY - 2, 20, 20));
             pen.Dispose();
         }
 
