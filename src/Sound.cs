@@ -84,13 +84,13 @@ namespace Lines
                 {
                     // Async adds 1 so the call returns at once, and looping adds SND_LOOP. For
                     // example, an async looping file gives 1 | 131072 | 8 = 131081.
-                    Sound.Wav.WCE_PlaySound(this.m_fileName, IntPtr.Zero, (Synchro ? 0 : 1) | (int)Flags.SND_FILENAME | (loop ? (int)Flags.SND_LOOP : 0));
+                    Sound.Wav.WCE_PlaySound(this.m_fileName, IntPtr.Zero, (Synchro ? (int)Flags.SND_SYNC : (int)Flags.SND_ASYNC) | (int)Flags.SND_FILENAME | (loop ? (int)Flags.SND_LOOP : 0));
                 }
                 else
                 {
                     // SND_MEMORY makes the array be read as WAV data rather than a name. For
                     // example, async without looping gives 1 | 4 = 5.
-                    Sound.Wav.WCE_PlaySoundBytes(this.m_soundBytes, IntPtr.Zero, (Synchro ? 0 : 1) | (int)Flags.SND_MEMORY | (loop ? (int)Flags.SND_LOOP : 0));
+                    Sound.Wav.WCE_PlaySoundBytes(this.m_soundBytes, IntPtr.Zero, (Synchro ? (int)Flags.SND_SYNC : (int)Flags.SND_ASYNC) | (int)Flags.SND_MEMORY | (loop ? (int)Flags.SND_LOOP : 0));
                 }
             }
             #region Flags
